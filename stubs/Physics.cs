@@ -19,8 +19,21 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         internal Vector3 velocity;
+        bool kinematic;
 
-        public bool isKinematic;
+        /// <summary>
+        /// A body made kinematic loses its velocity.
+        /// </summary>
+        public bool isKinematic
+        {
+            get => kinematic;
+            set
+            {
+                kinematic = value;
+                if (value)
+                    velocity = new Vector3(0, 0, 0);
+            }
+        }
         public bool useGravity = true;
         public Vector3 angularVelocity;
 
