@@ -1028,6 +1028,28 @@ public class CharacterController : MonoBehaviour
 		// The SUV bar is removed first, and the shield then takes the next free slot if it was not
 		// already shown.
 		numberOfActivePowerUps --;
+		if (numberOfActivePowerUps == 1)
+		{
+			firsSlider = secondSlider;
+		}
+		else if (numberOfActivePowerUps == 2)
+		{
+			firsSlider = secondSlider;
+			secondSlider = thirdSlider;
+		}
+		else if (numberOfActivePowerUps == 3)
+		{
+			firsSlider = secondSlider;
+			secondSlider = thirdSlider;
+			thirdSlider = forthSlider;
+		}
+		else if (numberOfActivePowerUps == 4)
+		{
+			firsSlider = secondSlider;
+			secondSlider = thirdSlider;
+			thirdSlider = forthSlider;
+			forthSlider = fifthSlider;
+		}
 		Variables.shieldOn = true;
 		shieldParticle.SetActive(true);
 		CancelInvoke("endShield");
@@ -1058,28 +1080,6 @@ public class CharacterController : MonoBehaviour
 			}
 		}
 		shieldSl.gameObject.SetActive(true);
-		if (numberOfActivePowerUps == 1)
-		{
-			firsSlider = secondSlider;
-		}
-		else if (numberOfActivePowerUps == 2)
-		{
-			firsSlider = secondSlider;
-			secondSlider = thirdSlider;
-		}
-		else if (numberOfActivePowerUps == 3)
-		{
-			firsSlider = secondSlider;
-			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-		}
-		else if (numberOfActivePowerUps == 4)
-		{
-			firsSlider = secondSlider;
-			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-			forthSlider = fifthSlider;
-		}
 
 		SUVTimer = powerUpTime;
 	}

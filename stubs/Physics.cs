@@ -1,6 +1,6 @@
 // Part of the Unity engine stand-in: plain physics with axis-aligned boxes. Bodies fall and move by
-// their velocity each fixed step, a falling body rests on a solid box, and touching pairs get the
-// trigger and collision messages.
+// their velocity each fixed step, a falling body whose middle was above a solid box it touches rests
+// on top of it, and touching pairs get the trigger and collision messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -192,7 +192,7 @@ namespace UnityEngine
                 if (rb.useGravity)
                     rb.velocity += gravity * dt;
                 var own = bodies.Where(p => p.rb == rb && !p.c.isTrigger).Select(p => p.c).ToList();
-                var bottoms = own.Select(c => c.Box.min.y).ToList();
+                var middles = own.Select(c => (c.Box.min.y + c.Box.max.y) / 2).ToList();
                 rb.transform.position += rb.velocity * dt;
                 if (rb.velocity.y > 0)
                     continue;
@@ -202,7 +202,7 @@ namespace UnityEngine
                     {
                         var (min, max) = ground.Box;
                         var box = own[i].Box;
-                        if (Touch(box, (min, max)) && bottoms[i] >= max.y - 0.05f)
+                        if (Touch(box, (min, max)) && middles[i] >= max.y)
                         {
                             rb.transform.position += new Vector3(0, max.y - box.min.y, 0);
                             rb.velocity.y = 0;
