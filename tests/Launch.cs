@@ -21,6 +21,7 @@ static class Launch
             f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         typeof(Variables).TypeInitializer.Invoke(null, null);
         Time.timeScale = 1;
+        Time.time = 0;
         UnityEngine.Random.InitState(seed);
         Output = new StringWriter();
         Console.SetOut(Output);
