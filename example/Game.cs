@@ -374,8 +374,4 @@ public static partial class Scenes
         gui.errorSound = Clip("error");
         gui.coinErrorPanel = coinError;
     }
-
-    public static void Platforms()
-    {
-    }
 }
