@@ -24,6 +24,8 @@ public class GemBehaviour : MonoBehaviour {
 	
 		this.transform.Rotate (0, 0, rot);
 		if (taken) {
+			// Detached like a taken coin, so the moving track no longer carries it away from GemDest.
+			this.transform.parent = null;
 			// Moves 0.5 units per frame, so the flight speed depends on frame rate.
 			this.transform.position = Vector3.MoveTowards(this.transform.position,gemDest.transform.position,0.5f);
 

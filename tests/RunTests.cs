@@ -151,8 +151,9 @@ public class RunTests
     public void GemIsCountedSavedAndFliesToGemDest()
     {
         Host host = Launch.Run();
-        GameObject gem = Launch.Spawn("Gem", -0.5f, 4, 0);
-        host.Run("wait 0.1");
+        GameObject gem = Launch.Spawn("Gem", -0.5f, 4, 15);
+        gem.transform.parent = Launch.Find("Chunk1").transform;
+        host.Run("wait 0.5");
         Assert.Equal(1, Variables.gems);
         Assert.Equal(1, PlayerPrefs.GetInt("Gems"));
         Assert.True(gem);
