@@ -183,11 +183,11 @@ namespace UnityEngine
             Loop.invokes.Add(new Loop.Timer { owner = this, method = methodName, due = Time.time + time });
         }
 
-        public void CancelInvoke() => Loop.invokes.RemoveAll(t => t.owner == (object)this);
+        public void CancelInvoke() => Loop.invokes.RemoveAll(t => ReferenceEquals(t.owner, this));
 
         public void CancelInvoke(string methodName)
         {
-            Loop.invokes.RemoveAll(t => t.owner == (object)this && t.method == methodName);
+            Loop.invokes.RemoveAll(t => ReferenceEquals(t.owner, this) && t.method == methodName);
         }
 
         /// <summary>
