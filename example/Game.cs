@@ -26,14 +26,6 @@ public static partial class Scenes
         return rb;
     }
 
-    static GameObject Ui(string name, Transform parent, bool active = true)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.parent = parent;
-        go.SetActive(active);
-        return go;
-    }
-
     static Text Label(string name, Transform parent) => Make<Text>(name, parent);
 
     static Button Press(string name, Transform parent)

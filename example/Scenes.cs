@@ -14,10 +14,18 @@ public static partial class Scenes
         return go;
     }
 
-    static T Make<T>(string name, Transform parent = null) where T : Component
+    /// <summary>
+    /// A UI object.
+    /// </summary>
+    static GameObject Ui(string name, Transform parent, bool active = true)
     {
-        return new GameObject(name, typeof(RectTransform)) { transform = { parent = parent } }.AddComponent<T>();
+        var go = new GameObject(name, typeof(RectTransform));
+        go.transform.parent = parent;
+        go.SetActive(active);
+        return go;
     }
+
+    static T Make<T>(string name, Transform parent = null) where T : Component => Ui(name, parent).AddComponent<T>();
 
     /// <summary>
     /// Scene 0: the loading screen.
