@@ -40,10 +40,7 @@ public class CrashTests
     [Fact]
     public void LowerScoreKeepsTheHighScore()
     {
-        string file = System.IO.Path.GetTempFileName();
-        Launch.Start(file);
-        PlayerPrefs.SetInt("High", 5000);
-        Host host = Launch.Run(file);
+        Host host = Launch.Run(Launch.Saved("High", 5000));
         Launch.Spawn("BarrierHurdle2", -0.5f, 0, 10);
         host.Run("wait 0.4");
         Assert.True(Variables.Lost);
@@ -79,10 +76,7 @@ public class CrashTests
     [Fact]
     public void SaveMeSpendsGemsOrShowsTheGemError()
     {
-        string file = System.IO.Path.GetTempFileName();
-        Launch.Start(file);
-        PlayerPrefs.SetInt("Gems", 1);
-        Host host = Launch.Run(file);
+        Host host = Launch.Run(Launch.Saved("Gems", 1));
         Launch.Spawn("BarrierHurdle2", -0.5f, 0, 10);
         host.Run("wait 1");
         host.Run("click SaveMeButton.SaveMeButtonFunction");

@@ -29,6 +29,17 @@ static class Launch
     }
 
     /// <summary>
+    /// A saved-data file holding one value, as an earlier run of the program would leave it.
+    /// </summary>
+    public static string Saved(string key, int value)
+    {
+        string file = Path.GetTempFileName();
+        Start(file);
+        PlayerPrefs.SetInt(key, value);
+        return file;
+    }
+
+    /// <summary>
     /// What the program printed since the last start.
     /// </summary>
     public static StringWriter Output;

@@ -15,9 +15,7 @@ public class MenuTests
     /// </summary>
     static (Host host, string file) WithSaved(string key, int value)
     {
-        string file = System.IO.Path.GetTempFileName();
-        Launch.Start(file);
-        PlayerPrefs.SetInt(key, value);
+        string file = Launch.Saved(key, value);
         return (Launch.Game(file), file);
     }
 
@@ -185,7 +183,7 @@ public class MenuTests
     [Fact]
     public void CarouselBrowsesBuysAndSelectsACharacter()
     {
-        var (host, file) = WithSaved("Coins", 25000);
+        var (host, _) = WithSaved("Coins", 25000);
         host.Run("click ButtonScript.playerButton");
         host.Run("swipe left");
         host.Run("wait 0.5");

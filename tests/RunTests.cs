@@ -177,7 +177,7 @@ public class RunTests
         Vector3 base0 = Position("StationarySlider");
         Assert.Equal(base0.y + 15, Position("MagnetSlider").y);
         Assert.Equal(base0.y, Position("SpeedSlider").y);
-        GameObject coins = Launch.Spawn("CoinSetStraight", 8, 3, 12);
+        Launch.Spawn("CoinSetStraight", 8, 3, 12);
         host.Run("wait 0.5");
         Assert.True(Variables.coinsTaken > 0);
         host.Run("wait 9.5");
