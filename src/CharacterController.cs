@@ -952,6 +952,12 @@ public class CharacterController : MonoBehaviour
 		Debug.Log("End Shield");
 		Variables.shieldOn = false;
 		shieldParticle.active = false;
+		shieldTimer = powerUpTime;
+		// The heli's shield has no bar, so the count and the slots are left as they are.
+		if (!shieldSl.gameObject.activeSelf)
+		{
+			return;
+		}
 		shieldSl.gameObject.SetActive(false);
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
@@ -976,7 +982,6 @@ public class CharacterController : MonoBehaviour
 			thirdSlider = forthSlider;
 			forthSlider = fifthSlider;
 		}
-		shieldTimer = powerUpTime;
 
 	}
 	void speedDown()

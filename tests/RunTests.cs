@@ -203,6 +203,11 @@ public class RunTests
         Assert.False(Variables.heliActive);
         Assert.True(Variables.shieldOn);
         Assert.Equal(35, Runner_SceneManager.get.speed, 3);
+        host.Run("wait 0.6");
+        Assert.False(Variables.shieldOn);
+        Launch.Spawn("Magnet", -0.5f, 3.5f, 0);
+        host.Run("wait 0.1");
+        Assert.Equal(base0, Position("MagnetSlider"));
         host.Run("wait 2");
         Assert.Equal(0.5f, Position("PlayerCube").y, 1);
     }
