@@ -378,21 +378,25 @@ public class CharacterController : MonoBehaviour
 		else
 		{
 			// Outside an active run, magnet, shield and heli are ended at once through their
-			// normal end methods, so the bar count is kept right.
+			// normal end methods, so the bar count is kept right. Their scheduled end calls are
+			// cancelled, so they cannot run a second time.
 			if (magnetPowerUp.activeSelf)
 			{
 				magnetPowerUp.SetActive(false);
+				CancelInvoke("disableMagnet");
 				disableMagnet();
 			}
 			
 			if (shieldParticle.activeSelf)
 			{
 				shieldParticle.SetActive(false);
+				CancelInvoke("endShield");
 				endShield();
 			}
 			if (heliPowerUp.activeSelf)
 			{
 				heliPowerUp.SetActive(false);
+				CancelInvoke("disableHeli");
 				disableHeli();
 			}
 			// One-shot request from elsewhere. The flag is cleared here so the panel opens only
@@ -920,6 +924,7 @@ public class CharacterController : MonoBehaviour
 		magnetPowerUp.active = false;
 		magnets[Variables.currentCharacterIndex].SetActive(false);
 		magnetSl.gameObject.SetActive(false);
+		moveToFirstSlot(magnetSl);
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
@@ -959,6 +964,7 @@ public class CharacterController : MonoBehaviour
 			return;
 		}
 		shieldSl.gameObject.SetActive(false);
+		moveToFirstSlot(shieldSl);
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
@@ -993,6 +999,7 @@ public class CharacterController : MonoBehaviour
 		// pickup that multiplied.
 		jumpForce /= 1.5f;
 		speedSl.gameObject.SetActive(false);
+		moveToFirstSlot(speedSl);
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
@@ -1032,6 +1039,7 @@ public class CharacterController : MonoBehaviour
 		SUVSlider.gameObject.SetActive(false);
 		// The SUV bar is removed first, and the shield then takes the next free slot if it was not
 		// already shown.
+		moveToFirstSlot(SUVSlider);
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
@@ -1115,6 +1123,7 @@ public class CharacterController : MonoBehaviour
 		ReSizeCollider();
 		avatar.GetComponentInChildren<SkinnedMeshRenderer>().enabled = true;
 		HeliSlider.gameObject.SetActive(false);
+		moveToFirstSlot(HeliSlider);
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
@@ -1139,6 +1148,33 @@ public class CharacterController : MonoBehaviour
 			forthSlider = fifthSlider;
 		}
 		heliTimer = powerUpTime;
+	}
+	/// <summary>
+	/// Moves an ending bar to the first slot and the slots before it up by one, so the shift in the
+	/// end methods drops that bar's own slot and the other bars keep their order.
+	/// </summary>
+	void moveToFirstSlot(Slider ended)
+	{
+		if (numberOfActivePowerUps == 5 && fifthSlider == ended)
+		{
+			fifthSlider = forthSlider;
+			forthSlider = ended;
+		}
+		if (numberOfActivePowerUps >= 4 && forthSlider == ended)
+		{
+			forthSlider = thirdSlider;
+			thirdSlider = ended;
+		}
+		if (numberOfActivePowerUps >= 3 && thirdSlider == ended)
+		{
+			thirdSlider = secondSlider;
+			secondSlider = ended;
+		}
+		if (numberOfActivePowerUps >= 2 && secondSlider == ended)
+		{
+			secondSlider = firsSlider;
+			firsSlider = ended;
+		}
 	}
 	void activateSaveBar()
 	{

@@ -20,15 +20,16 @@ public class CharacterMovement : MonoBehaviour
     void Update()
     {
         // The target is fixed when the key is pressed. From x=0, D sets the target to x=8, which
-        // is reached after 16 frames at 0.5 units per frame.
-        if(Input.GetKeyDown("d") && currentPosition != "Right")
+        // is reached after 16 frames at 0.5 units per frame. A key pressed during a move is
+        // ignored, so each move starts from a lane.
+        if(Input.GetKeyDown("d") && currentPosition != "Right" && !moveRight && !moveLeft)
         {
             moveRight = true;
             movePosition = transform.position;
             movePosition.x += 8.0f;
         }
 
-        if (Input.GetKeyDown("a") && currentPosition != "Left")
+        if (Input.GetKeyDown("a") && currentPosition != "Left" && !moveRight && !moveLeft)
         {
             moveLeft = true;
             movePosition = transform.position;

@@ -15,6 +15,8 @@ public class ChildMovement : MonoBehaviour {
        if(Input.GetKeyDown("d"))
         {
             moveRight = true;
+            // A step the other way still under way is dropped, so the two cannot cancel out.
+            moveLeft = false;
             // xpos marks where the step began, so the move stops once x is 0.8 past it.
             xpos = transform.position.x;
         }
@@ -22,6 +24,7 @@ public class ChildMovement : MonoBehaviour {
         if (Input.GetKeyDown("a"))
         {
             moveLeft = true;
+            moveRight = false;
             xpos = transform.position.x;
         }
 

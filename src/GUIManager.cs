@@ -56,27 +56,27 @@ public class GUIManager : MonoBehaviour {
 		shopGemText.text = "" + PlayerPrefs.GetInt ("Gems");
 		shopCoinText.text = "" + PlayerPrefs.GetInt ("Coins");
 
-		// Prices come from PlayerPrefs, where a missing key reads as 0, so a first run shows a
-		// price of 0.
-		Variables.magnetUpgradePrice = PlayerPrefs.GetInt ("mgPrice");
-		Variables.shieldUpgradePrice = PlayerPrefs.GetInt ("shPrice");
-		Variables.speedUpgradePrice = PlayerPrefs.GetInt ("spPrice");
+		// Prices come from PlayerPrefs. A missing key reads as the first-run price of 5000, so a
+		// price is never 0 and doubling raises it.
+		Variables.magnetUpgradePrice = PlayerPrefs.GetInt ("mgPrice", 5000);
+		Variables.shieldUpgradePrice = PlayerPrefs.GetInt ("shPrice", 5000);
+		Variables.speedUpgradePrice = PlayerPrefs.GetInt ("spPrice", 5000);
 
 		shopButtonFiller ();
 
 		// Level 5 is the cap; from there on the price text reads FULL instead of a number.
 		if (PlayerPrefs.GetInt ("mgUpgrade") < 5) {
-			magnetPriceText.text = "" + PlayerPrefs.GetInt ("mgPrice");
+			magnetPriceText.text = "" + PlayerPrefs.GetInt ("mgPrice", 5000);
 		} else {
 			magnetPriceText.text = "FULL";
 		}
 		if (PlayerPrefs.GetInt ("shUpgrade") < 5) {
-			shieldPriceText.text = "" + PlayerPrefs.GetInt ("shPrice");
+			shieldPriceText.text = "" + PlayerPrefs.GetInt ("shPrice", 5000);
 		} else {
 			shieldPriceText.text = "FULL";
 		}
 		if(PlayerPrefs.GetInt("spUpgrade")<5){
-			speedPriceText.text="" + PlayerPrefs.GetInt("spPrice");
+			speedPriceText.text="" + PlayerPrefs.GetInt("spPrice", 5000);
 		}else{
 			speedPriceText.text = "FULL";
 		}

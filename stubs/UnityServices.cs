@@ -96,7 +96,7 @@ namespace UnityEngine
 
         static string Get(string key, char kind) => Data().TryGetValue(key, out var v) && v.kind == kind ? v.value : null;
 
-        public static int GetInt(string key) => int.Parse(Get(key, 'i') ?? "0", CultureInfo.InvariantCulture);
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string v ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 
         public static float GetFloat(string key) => float.Parse(Get(key, 'f') ?? "0", CultureInfo.InvariantCulture);
 

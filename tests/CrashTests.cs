@@ -77,8 +77,10 @@ public class CrashTests
     public void SaveMeSpendsGemsOrShowsTheGemError()
     {
         Host host = Launch.Run(Launch.Saved("Gems", 1));
+        Launch.Spawn("Magnet", -0.5f, 3.5f, 0);
+        host.Run("wait 7.7");
         Launch.Spawn("BarrierHurdle2", -0.5f, 0, 10);
-        host.Run("wait 1");
+        host.Run("wait 2.5");
         host.Run("click SaveMeButton.SaveMeButtonFunction");
         Assert.False(Variables.Lost);
         Assert.True(Variables.start);
@@ -86,7 +88,11 @@ public class CrashTests
         Assert.Equal(1, Variables.numberOfTimesSaved);
         Assert.True(Variables.shieldOn);
         Assert.False(Shown("SaveMePanel"));
-        host.Run("wait 5.2");
+        host.Run("wait 1");
+        Launch.Spawn("Magnet", -0.5f, 3.5f, 0);
+        host.Run("wait 0.1");
+        Assert.Equal(Launch.Find("StationarySlider").transform.position.y + 15, Launch.Find("ShieldSlider").transform.position.y);
+        host.Run("wait 4.1");
         Assert.False(Shown("GameOverPanel"));
         Assert.False(Variables.shieldOn);
         Assert.Equal(0.5f, Launch.Find("PlayerCube").transform.position.y, 1);

@@ -115,6 +115,14 @@ public class PlatformTests
         host.Run("wait 0.2");
         Vector3 step = Position("Car") - before;
         Assert.Equal(0.176f, step.x / step.z, 2);
+
+        child = Position("Child").x;
+        host.Run("key d");
+        host.Run("wait 0.1");
+        host.Run("key a");
+        host.Run("wait 0.5");
+        Assert.Equal(-32, Position("Mover").x);
+        Assert.InRange(Position("Child").x - child, -0.2f, 0);
     }
 
     [Fact]
