@@ -66,17 +66,17 @@ public class GUIManager : MonoBehaviour {
 
 		// Level 5 is the cap; from there on the price text reads FULL instead of a number.
 		if (PlayerPrefs.GetInt ("mgUpgrade") < 5) {
-			magnetPriceText.text = "" + PlayerPrefs.GetInt ("mgPrice", 5000);
+			magnetPriceText.text = "" + Variables.magnetUpgradePrice;
 		} else {
 			magnetPriceText.text = "FULL";
 		}
 		if (PlayerPrefs.GetInt ("shUpgrade") < 5) {
-			shieldPriceText.text = "" + PlayerPrefs.GetInt ("shPrice", 5000);
+			shieldPriceText.text = "" + Variables.shieldUpgradePrice;
 		} else {
 			shieldPriceText.text = "FULL";
 		}
 		if(PlayerPrefs.GetInt("spUpgrade")<5){
-			speedPriceText.text="" + PlayerPrefs.GetInt("spPrice", 5000);
+			speedPriceText.text="" + Variables.speedUpgradePrice;
 		}else{
 			speedPriceText.text = "FULL";
 		}
