@@ -41,7 +41,7 @@ public class CharacterController : MonoBehaviour
 	/// Slot references for the countdown bar stack, filled in pickup order. Slot N is valid only
 	/// while numberOfActivePowerUps is at least N.
 	/// </summary>
-	private Slider firsSlider, secondSlider, thirdSlider, forthSlider, fifthSlider;
+	private Slider firstSlider, secondSlider, thirdSlider, fourthSlider, fifthSlider;
 	/// <summary>
 	/// Count of bars on screen. It picks which slots are drawn in Update and where a new bar goes.
 	/// </summary>
@@ -79,7 +79,7 @@ public class CharacterController : MonoBehaviour
 	public Text goCoinText;									// GO coins text
 	public Text gemsText;									// GO gems text
 	public Text totalCoinsText;								// GO total coins text
-	private int scorTextIncrement;							// GO score icrement
+	private int scoreTextIncrement;							// GO score icrement
 	private int coinTextIncrement;							// GO coins icrement
 	private int gemsTextIncrement;							// GO gems increment
 	private int totalCoinsIncrement;						// GO total coins increment
@@ -166,7 +166,7 @@ public class CharacterController : MonoBehaviour
 		swapPlayer();
 		Variables.Score = 0;
 		Variables.coinsTaken = 0;
-		scorTextIncrement = 0;
+		scoreTextIncrement = 0;
 		coinTextIncrement = 0;
 		Variables.startAnimationEnded = false;
 		Variables.magnetUpgradePrice = magnetPrice;
@@ -311,7 +311,7 @@ public class CharacterController : MonoBehaviour
 				numberOfActivePowerUps ++;
 				if (numberOfActivePowerUps == 1)
 				{
-					 firsSlider = shieldSl;
+					 firstSlider = shieldSl;
 				}
 				else if (numberOfActivePowerUps == 2)
 				{
@@ -324,7 +324,7 @@ public class CharacterController : MonoBehaviour
 				}
 				else if (numberOfActivePowerUps == 4)
 				{
-					forthSlider = shieldSl;
+					fourthSlider = shieldSl;
 				}
 				else if (numberOfActivePowerUps == 5)
 				{
@@ -423,12 +423,12 @@ public class CharacterController : MonoBehaviour
 		// when timeScale is 0, so they animate after reload freezes time.
 		if (gameOverPanel.activeSelf)
 		{
-			if (scorTextIncrement < Variables.Score)
+			if (scoreTextIncrement < Variables.Score)
 			{
-				goScoreText.text = "" + scorTextIncrement;
+				goScoreText.text = "" + scoreTextIncrement;
 				// Step is Score/10 + 1, so any score is reached in about 10 frames. For example, a
 				// score of 250 steps by 26: 0, 26, 52, and so on.
-				scorTextIncrement += (int)(Variables.Score / 10) + 1;
+				scoreTextIncrement += (int)(Variables.Score / 10) + 1;
 				GetComponent<AudioSource>().clip = tickSound;
 				GetComponent<AudioSource>().PlayOneShot(tickSound);
 			}
@@ -470,32 +470,32 @@ public class CharacterController : MonoBehaviour
 		// active, the first is at +30, the second at +15 and the third at the base.
 		if (numberOfActivePowerUps == 1)
 		{
-			firsSlider.GetComponent<RectTransform>().position = sliderPosition.position;
+			firstSlider.GetComponent<RectTransform>().position = sliderPosition.position;
 		}
 		else if (numberOfActivePowerUps == 2)
 		{
-			firsSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 15, sliderPosition.position.z);
+			firstSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 15, sliderPosition.position.z);
 			secondSlider.GetComponent<RectTransform>().position = sliderPosition.position;
 		}
 		else if (numberOfActivePowerUps == 3)
 		{
-			firsSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 30, sliderPosition.position.z);
+			firstSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 30, sliderPosition.position.z);
 			secondSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 15, sliderPosition.position.z);
 			thirdSlider.GetComponent<RectTransform>().position = sliderPosition.position;
 		}
 		else if (numberOfActivePowerUps == 4)
 		{
-			firsSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 45, sliderPosition.position.z);
+			firstSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 45, sliderPosition.position.z);
 			secondSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 30, sliderPosition.position.z);
 			thirdSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 15, sliderPosition.position.z);
-			forthSlider.GetComponent<RectTransform>().position = sliderPosition.position;
+			fourthSlider.GetComponent<RectTransform>().position = sliderPosition.position;
 		}
 		else if (numberOfActivePowerUps == 5)
 		{
-			firsSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 60, sliderPosition.position.z);
+			firstSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 60, sliderPosition.position.z);
 			secondSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 45, sliderPosition.position.z);
 			thirdSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 30, sliderPosition.position.z);
-			forthSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 15, sliderPosition.position.z);
+			fourthSlider.GetComponent<RectTransform>().position = new Vector3(sliderPosition.position.x, sliderPosition.position.y + 15, sliderPosition.position.z);
 			fifthSlider.GetComponent<RectTransform>().position = sliderPosition.position;
 		}
 
@@ -623,7 +623,7 @@ public class CharacterController : MonoBehaviour
 				numberOfActivePowerUps ++;
 				if (numberOfActivePowerUps == 1)
 				{
-					firsSlider = HeliSlider;
+					firstSlider = HeliSlider;
 				}
 				else if (numberOfActivePowerUps == 2)
 				{
@@ -636,7 +636,7 @@ public class CharacterController : MonoBehaviour
 				}
 				else if (numberOfActivePowerUps == 4)
 				{
-					forthSlider = HeliSlider;
+					fourthSlider = HeliSlider;
 				}
 				else if (numberOfActivePowerUps == 5)
 				{
@@ -676,7 +676,7 @@ public class CharacterController : MonoBehaviour
 				numberOfActivePowerUps ++;
 				if (numberOfActivePowerUps == 1)
 				{
-					 firsSlider = SUVSlider;
+					 firstSlider = SUVSlider;
 				}
 				else if (numberOfActivePowerUps == 2)
 				{
@@ -689,7 +689,7 @@ public class CharacterController : MonoBehaviour
 				}
 				else if (numberOfActivePowerUps == 4)
 				{
-					forthSlider = SUVSlider;
+					fourthSlider = SUVSlider;
 				}
 				else if (numberOfActivePowerUps == 5)
 				{
@@ -718,7 +718,7 @@ public class CharacterController : MonoBehaviour
 				numberOfActivePowerUps ++;
 				if (numberOfActivePowerUps == 1)
 				{
-					 firsSlider = magnetSl;
+					 firstSlider = magnetSl;
 				}
 				else if (numberOfActivePowerUps == 2)
 				{
@@ -731,7 +731,7 @@ public class CharacterController : MonoBehaviour
 				}
 				else if (numberOfActivePowerUps == 4)
 				{
-					forthSlider = magnetSl;
+					fourthSlider = magnetSl;
 				}
 				else if (numberOfActivePowerUps == 5)
 				{
@@ -759,7 +759,7 @@ public class CharacterController : MonoBehaviour
 				numberOfActivePowerUps ++;
 				if (numberOfActivePowerUps == 1)
 				{
-					firsSlider = shieldSl;
+					firstSlider = shieldSl;
 				}
 				else if (numberOfActivePowerUps == 2)
 				{
@@ -771,7 +771,7 @@ public class CharacterController : MonoBehaviour
 				}
 				else if (numberOfActivePowerUps == 4)
 				{
-					forthSlider = shieldSl;
+					fourthSlider = shieldSl;
 				}
 				else if (numberOfActivePowerUps == 5)
 				{
@@ -804,7 +804,7 @@ public class CharacterController : MonoBehaviour
 				numberOfActivePowerUps ++;
 				if (numberOfActivePowerUps == 1)
 				{
-					firsSlider = speedSl;
+					firstSlider = speedSl;
 				}
 				else if (numberOfActivePowerUps == 2)
 				{
@@ -817,7 +817,7 @@ public class CharacterController : MonoBehaviour
 				}
 				else if (numberOfActivePowerUps == 4)
 				{
-					forthSlider = speedSl;
+					fourthSlider = speedSl;
 				}
 				else if (numberOfActivePowerUps == 5)
 				{
@@ -928,25 +928,25 @@ public class CharacterController : MonoBehaviour
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 		}
 		else if (numberOfActivePowerUps == 2)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
 		}
 		else if (numberOfActivePowerUps == 3)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
+			thirdSlider = fourthSlider;
 		}
 		else if (numberOfActivePowerUps == 4)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-			forthSlider = fifthSlider;
+			thirdSlider = fourthSlider;
+			fourthSlider = fifthSlider;
 		}
 		// Timer is reset to powerUpTime. The bar is hidden, so this value is not seen until the
 		// next pickup sets its own max.
@@ -968,25 +968,25 @@ public class CharacterController : MonoBehaviour
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 		}
 		else if (numberOfActivePowerUps == 2)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
 		}
 		else if (numberOfActivePowerUps == 3)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
+			thirdSlider = fourthSlider;
 		}
 		else if (numberOfActivePowerUps == 4)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-			forthSlider = fifthSlider;
+			thirdSlider = fourthSlider;
+			fourthSlider = fifthSlider;
 		}
 
 	}
@@ -1003,25 +1003,25 @@ public class CharacterController : MonoBehaviour
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 		}
 		else if (numberOfActivePowerUps == 2)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
 		}
 		else if (numberOfActivePowerUps == 3)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
+			thirdSlider = fourthSlider;
 		}
 		else if (numberOfActivePowerUps == 4)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-			forthSlider = fifthSlider;
+			thirdSlider = fourthSlider;
+			fourthSlider = fifthSlider;
 		}
 		speedTimer = powerUpTime;
 	}
@@ -1043,25 +1043,25 @@ public class CharacterController : MonoBehaviour
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 		}
 		else if (numberOfActivePowerUps == 2)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
 		}
 		else if (numberOfActivePowerUps == 3)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
+			thirdSlider = fourthSlider;
 		}
 		else if (numberOfActivePowerUps == 4)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-			forthSlider = fifthSlider;
+			thirdSlider = fourthSlider;
+			fourthSlider = fifthSlider;
 		}
 		Variables.shieldOn = true;
 		shieldParticle.SetActive(true);
@@ -1073,7 +1073,7 @@ public class CharacterController : MonoBehaviour
 			numberOfActivePowerUps ++;
 			if (numberOfActivePowerUps == 1)
 			{
-				firsSlider = shieldSl;
+				firstSlider = shieldSl;
 			}
 			else if (numberOfActivePowerUps == 2)
 			{
@@ -1085,7 +1085,7 @@ public class CharacterController : MonoBehaviour
 			}
 			else if (numberOfActivePowerUps == 4)
 			{
-				forthSlider = shieldSl;
+				fourthSlider = shieldSl;
 			}
 			else if (numberOfActivePowerUps == 5)
 			{
@@ -1127,25 +1127,25 @@ public class CharacterController : MonoBehaviour
 		numberOfActivePowerUps --;
 		if (numberOfActivePowerUps == 1)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 		}
 		else if (numberOfActivePowerUps == 2)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
 		}
 		else if (numberOfActivePowerUps == 3)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
+			thirdSlider = fourthSlider;
 		}
 		else if (numberOfActivePowerUps == 4)
 		{
-			firsSlider = secondSlider;
+			firstSlider = secondSlider;
 			secondSlider = thirdSlider;
-			thirdSlider = forthSlider;
-			forthSlider = fifthSlider;
+			thirdSlider = fourthSlider;
+			fourthSlider = fifthSlider;
 		}
 		heliTimer = powerUpTime;
 	}
@@ -1157,12 +1157,12 @@ public class CharacterController : MonoBehaviour
 	{
 		if (numberOfActivePowerUps == 5 && fifthSlider == ended)
 		{
-			fifthSlider = forthSlider;
-			forthSlider = ended;
+			fifthSlider = fourthSlider;
+			fourthSlider = ended;
 		}
-		if (numberOfActivePowerUps >= 4 && forthSlider == ended)
+		if (numberOfActivePowerUps >= 4 && fourthSlider == ended)
 		{
-			forthSlider = thirdSlider;
+			fourthSlider = thirdSlider;
 			thirdSlider = ended;
 		}
 		if (numberOfActivePowerUps >= 3 && thirdSlider == ended)
@@ -1172,8 +1172,8 @@ public class CharacterController : MonoBehaviour
 		}
 		if (numberOfActivePowerUps >= 2 && secondSlider == ended)
 		{
-			secondSlider = firsSlider;
-			firsSlider = ended;
+			secondSlider = firstSlider;
+			firstSlider = ended;
 		}
 	}
 	void activateSaveBar()
