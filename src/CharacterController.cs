@@ -215,7 +215,7 @@ public class CharacterController : MonoBehaviour
 		Variables.speedUp = false;
 		Variables.gems = PlayerPrefs.GetInt("Gems");
 		Variables.totalCoins = PlayerPrefs.GetInt("Coins");
-		Variables.startAnimationInitiatesd = false;
+		Variables.startAnimationInitiated = false;
 		Variables.start = false;
 		Variables.startCamera = true;
 		// The game-over gem and total-coin counters start from the stored totals, so only this
@@ -899,7 +899,7 @@ public class CharacterController : MonoBehaviour
 		
 	}
 	/// <summary>
-	/// The first tap outside a menu plays the start animation once. startAnimationInitiatesd keeps
+	/// The first tap outside a menu plays the start animation once. startAnimationInitiated keeps
 	/// later taps from starting it again.
 	/// </summary>
 	void On_SimpleTap(Gesture gesture)
@@ -907,10 +907,10 @@ public class CharacterController : MonoBehaviour
 			if (!Variables.menuActive)
 			{
 				startPanel.SetActive(false);
-				if (!Variables.start && !Variables.startAnimationInitiatesd && !Variables.Lost)
+				if (!Variables.start && !Variables.startAnimationInitiated && !Variables.Lost)
 				{
 					avatar.GetComponent<Animator>().Play("Punch");
-					Variables.startAnimationInitiatesd = true;
+					Variables.startAnimationInitiated = true;
 					hudPanel.SetActive(true);
 				}
 			}

@@ -24,7 +24,7 @@ public class Variables : MonoBehaviour {
 	public static bool start;
 
 
-    public static bool startAnimationInitiatesd;
+    public static bool startAnimationInitiated;
     public static bool playLastAnim;
 
 	public static float Score;
