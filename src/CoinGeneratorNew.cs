@@ -16,8 +16,8 @@ public class CoinGeneratorNew : MonoBehaviour
         // destroyed together with the hurdle.
         if(Random.Range(0,30) < 7)
         {
-            GameObject t = Instantiate(powerUps[Random.Range(0, powerUps.Length)], new Vector3(transform.position.x - 2, transform.position.y + 4, transform.position.z - 20), Quaternion.identity) as GameObject;
-            t.transform.parent = gameObject.transform; 
+            GameObject powerUp = Instantiate(powerUps[Random.Range(0, powerUps.Length)], new Vector3(transform.position.x - 2, transform.position.y + 4, transform.position.z - 20), Quaternion.identity) as GameObject;
+            powerUp.transform.parent = gameObject.transform; 
         }
 
         // Contains also matches longer names such as "BarrierHurdle10", and the check for 1 comes
@@ -263,8 +263,8 @@ public class CoinGeneratorNew : MonoBehaviour
 
         // Relies on the branch taken above having set both coinSetType and coinPosition. The set
         // is parented so it is removed with the hurdle.
-        GameObject haha = Instantiate(coinSetType, coinPosition, Quaternion.identity) as GameObject;
-        haha.transform.parent = gameObject.transform; 
+        GameObject coinSet = Instantiate(coinSetType, coinPosition, Quaternion.identity) as GameObject;
+        coinSet.transform.parent = gameObject.transform; 
 
     }
 
