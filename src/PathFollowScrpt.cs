@@ -87,8 +87,7 @@ public class PathFollowScrpt : MonoBehaviour {
 			// on later frames.
 			if (Input.GetKeyDown ("d") && currentPosition != "Right") {
 				avatar.GetComponent<Animator> ().Play ("Right");
-				GameObject[] temp = GameObject.FindGameObjectsWithTag ("Path");
-				foreach (GameObject i in temp) {
+				foreach (GameObject i in GameObject.FindGameObjectsWithTag ("Path")) {
 					i.transform.position = new Vector3 (i.transform.position.x + 5, i.transform.position.y, i.transform.position.z);
 				}
 			
@@ -104,8 +103,7 @@ public class PathFollowScrpt : MonoBehaviour {
 			}
 			if (Input.GetKeyDown ("a") && currentPosition != "Left") {
 				avatar.GetComponent<Animator> ().Play ("Left");
-				GameObject[] temp = GameObject.FindGameObjectsWithTag ("Path");
-				foreach (GameObject i in temp) {
+				foreach (GameObject i in GameObject.FindGameObjectsWithTag ("Path")) {
 					i.transform.position = new Vector3 (i.transform.position.x - 5, i.transform.position.y, i.transform.position.z);
 				}
 				if (currentPosition == "Centre") {
