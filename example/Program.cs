@@ -57,8 +57,8 @@ public class Host
                 Touch(new Vector3(0, 0, 0));
                 return;
             case "swipe" when swipes.Contains(arg):
-                int i2 = Array.IndexOf(swipes, arg);
-                Touch(new Vector3(i2 == 2 ? -200 : i2 == 3 ? 200 : 0, i2 == 0 ? 200 : i2 == 1 ? -200 : 0, 0));
+                int direction = Array.IndexOf(swipes, arg);
+                Touch(new Vector3(direction == 2 ? -200 : direction == 3 ? 200 : 0, direction == 0 ? 200 : direction == 1 ? -200 : 0, 0));
                 return;
             case "click":
                 Click(arg);
